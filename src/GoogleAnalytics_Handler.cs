@@ -142,7 +142,7 @@ public class GoogleAnalytics_Handler : MonoBehaviour
                                         SetEventAction("Continue Preference").
                                         SetEventLabel(myLevel + "th Level Restart").
                                         SetEventValue(1));
-            isVideoChosed = false;
+            GeneralMenuHandler.isRestart = false;
         }
     }
 }

@@ -20,12 +20,12 @@ public class LevelButtonController : MonoBehaviour
 	}
 
     /// <summary>
-    /// Only logs the button's text component; nothing is opened.
+    /// Opens the level whose number the button's text shows.
     /// </summary>
     public void OpenLevel()
     { 
         Text buttonText = GetComponentInChildren<Text>();
-        Debug.Log(buttonText);
+        MenuHandler.OpenLevel(int.Parse(buttonText.text));
     }
 
 }

@@ -27,7 +27,7 @@ public class TutorialCanvas : MonoBehaviour
     /// </summary>
     public void ShowNextSlide()
     {
-        int NextPageNo = 1;
+        int NextPageNo = 0;         // No slide is numbered 0, so the shown slide counts as the current one
         int childCount = 0;
         foreach (GameObject level in Levels)
         {
