@@ -76,10 +76,11 @@ public static class Game
     /// <summary>Each active object in the camera's view that shows something, and each active button.</summary>
     static void Look()
     {
+        float view = Camera.main.orthographicSize;
         foreach (GameObject g in Object.FindObjectsOfType<GameObject>())
         {
             Vector3 position = g.transform.position;
-            if (Math.Abs(position.y) > Camera.main.orthographicSize) continue;
+            if (Math.Abs(position.y) > view) continue;
             string shown = string.Join(" ", new[]
             {
                 (g.GetComponent<SpriteRenderer>()?.sprite ?? g.GetComponent<Image>()?.sprite)?.name,
