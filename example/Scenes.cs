@@ -115,7 +115,12 @@ public static class Scenes
         var tutorialCanvas = tutorial.AddComponent<TutorialCanvas>();
         GameObject slides = Ui("Slides", tutorial.transform);
         slides.SetActive(false);
-        for (int n = 1; n <= 3; n++) Ui("Slides_" + n, slides.transform, "Slides_" + n).SetActive(n == 1);
+        for (int n = 1; n <= 3; n++)
+        {
+            GameObject slide = Ui("Slides_" + n, slides.transform, "Slides_" + n);
+            Ui("Hint", slide.transform, text: "Tip " + n);
+            slide.SetActive(n == 1);
+        }
         tutorialCanvas.Levels = new[] { slides };
         tutorialCanvas.NextSlideButton = ButtonObject("NextButton", tutorial.transform, tutorialCanvas.ShowNextSlide);
 

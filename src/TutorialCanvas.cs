@@ -35,7 +35,7 @@ public class TutorialCanvas : MonoBehaviour
             {
                 foreach (RectTransform RectTid in level.GetComponentsInChildren<RectTransform>(true))
                 {
-                    if (RectTid.gameObject != level) {
+                    if (RectTid.parent == level.transform) {    // Slides only, not the elements inside them
                         childCount++;
                         if (!RectTid.gameObject.activeSelf && RectTid.name == level.name + "_" + NextPageNo.ToString())
                         {
