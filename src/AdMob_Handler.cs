@@ -134,10 +134,10 @@ public class AdMob_Handler : MonoBehaviour {
 
 	void OnDestroy()
     {
-        // Hide the banner
+        // Destroy the banner, since the next scene 0 or 1 makes a new one
 		if (SceneManager.GetActiveScene().buildIndex == 0 || SceneManager.GetActiveScene().buildIndex == 1)
 		{
-			StartSreenBanner.Hide();
+			StartSreenBanner.Destroy();
 		}
 	    else if (SceneManager.GetActiveScene().buildIndex > 1)
 		{

@@ -105,6 +105,7 @@ public class GameTests
         Assert.Equal(2, StartController.Splash_Sprites.Length);
         Assert.Equal(3, StartController.Star_Images.Length);
         Assert.Null(Shown("LoadingScreen"));
+        Assert.Equal(2, Logged("Ad destroyed: YOUR_BANNER_AD_UNIT_ID"));
         Assert.Equal(1, Hits("Session start"));
     }
 

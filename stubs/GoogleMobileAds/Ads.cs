@@ -32,12 +32,17 @@ namespace GoogleMobileAds.Api
             Debug.Log((loaded ? "Ad loaded: " : "Ad failed to load: ") + id);
             EngineHost.Later(() => (loaded ? AdLoaded : AdFailedToLoad)?.Invoke(this, EventArgs.Empty));
         }
+
+        public void Destroy()
+        {
+            loaded = false;
+            Debug.Log("Ad destroyed: " + id);
+        }
     }
 
     public class BannerView : Ad
     {
         public BannerView(string adUnitId, AdSize adSize, AdPosition position) : base(adUnitId) { }
-        public void Hide() => Debug.Log("Banner hidden: " + id);
     }
 
     public class InterstitialAd : Ad
@@ -60,7 +65,5 @@ namespace GoogleMobileAds.Api
                 AdClosed?.Invoke(this, EventArgs.Empty);
             });
         }
-
-        public void Destroy() => loaded = false;
     }
 }
