@@ -43,8 +43,7 @@ public class GoogleAnalytics_Handler : MonoBehaviour
             googleAnalytics.LogScreen("Levels Screen");
         }
 
-        // Scene 1 meets this condition too, so it also logs as "0th Level Screen".
-        if (SceneManager.GetActiveScene().buildIndex > 0)
+        if (SceneManager.GetActiveScene().buildIndex > 1)
         {
             googleAnalytics.LogScreen(myLevel.ToString() + "th Level Screen");
         }
@@ -124,7 +123,16 @@ public class GoogleAnalytics_Handler : MonoBehaviour
 
     void ContinueAnalytics()
     {
-        // The life choice flag is never checked here, so a life continue logs no event.
+        if (isLifeChosed)
+        {
+            googleAnalytics.LogEvent(new EventHitBuilder().
+                                        SetEventCategory("Game Stats").
+                                        SetEventAction("Continue Preference").
+                                        SetEventLabel("Using Life").
+                                        SetEventValue(1));
+            isLifeChosed = false;
+        }
+
         if (isVideoChosed)
         {
             googleAnalytics.LogEvent(new EventHitBuilder().
