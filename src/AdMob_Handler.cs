@@ -118,6 +118,10 @@ public class AdMob_Handler : MonoBehaviour {
 			GameOverInterstitial.Show();
 			ReqGameOverInterstitial();
 		}
+		else
+		{
+			HandleVideoClosed(this, System.EventArgs.Empty);	// No ad to show, so play goes on at once
+		}
 	}
 
 	/// <summary>

@@ -160,7 +160,7 @@ public class GameOverOps : MonoBehaviour
 
         GameOverCanvas.SetActive(false);
         // The life continue changes the reference fruit at once, while the ad continue waits for
-        // the ad to close.
+        // the ad, if one is shown, to close.
         FirstLevelController.ChangeRefFruit = true;
     }
 

@@ -248,6 +248,19 @@ public class GameTests
     }
 
     [Fact]
+    public void AnAdContinueWithNoAdLoadedStillReplaysThePhase()
+    {
+        NewRun(savedLastOpenedLevel: Scenes.Levels);
+        Do("click PlayButton");
+        Application.internetReachability = NetworkReachability.NotReachable;
+        Do("click Level7", "wait 0.1", "click GoButton", "wait 1");
+        TapWrongFruit();
+        Do("click AdButton", "wait 1");
+        Assert.Equal(2, Logged("Sound: RefFruitChangeSound"));
+        Assert.NotEmpty(Fruits("ReferenceFruit"));
+    }
+
+    [Fact]
     public void WinningShowsTheSuccessCanvasBetweenPhasesAndCompletesTheLevel()
     {
         NewRun(savedLastOpenedLevel: 1);
