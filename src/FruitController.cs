@@ -73,11 +73,11 @@ public class FruitController : MonoBehaviour {
             if (FirstLevelController.isFourSameShapes) {
                 System.Collections.Generic.List<int> NonRefShapeList = new System.Collections.Generic.List<int>(); 
                 string[] RefFruitName = StartController.Fruit_Sprites[FirstLevelController.Ref_Fruit_Index].name.Split('_');
-                for (int Tt = 0; Tt < StartController.Fruit_Sprites.Length; Tt++) {
-                    RandomSpriteName = StartController.Fruit_Sprites[Tt].name.Split('_');
+                for (int i = 0; i < StartController.Fruit_Sprites.Length; i++) {
+                    RandomSpriteName = StartController.Fruit_Sprites[i].name.Split('_');
                     if (RandomSpriteName[0] != FirstLevelController.Reference_Fruit_Name && RandomSpriteName[1] == RefFruitName[1])
                     {
-                        NonRefShapeList.Add(Tt);
+                        NonRefShapeList.Add(i);
                     }
                 }
                
@@ -86,11 +86,11 @@ public class FruitController : MonoBehaviour {
             } else if (FirstLevelController.isFourSameFruits) {
                 System.Collections.Generic.List<int> NonRefFruitList = new System.Collections.Generic.List<int>();
                 string[] RefFruitName = StartController.Fruit_Sprites[FirstLevelController.Ref_Fruit_Index].name.Split('_');
-                for (int Tt = 0; Tt < StartController.Fruit_Sprites.Length; Tt++) {
-                    RandomSpriteName = StartController.Fruit_Sprites[Tt].name.Split('_');
+                for (int i = 0; i < StartController.Fruit_Sprites.Length; i++) {
+                    RandomSpriteName = StartController.Fruit_Sprites[i].name.Split('_');
                     if (RandomSpriteName[0] == FirstLevelController.Reference_Fruit_Name && RandomSpriteName[1] != RefFruitName[1])
                     {
-                        NonRefFruitList.Add(Tt);
+                        NonRefFruitList.Add(i);
                     }
                 }
                 

@@ -33,22 +33,22 @@ public class TutorialCanvas : MonoBehaviour
         {
             if (level.activeSelf)
             {
-                foreach (RectTransform RectTid in level.GetComponentsInChildren<RectTransform>(true))
+                foreach (RectTransform ChildRect in level.GetComponentsInChildren<RectTransform>(true))
                 {
-                    if (RectTid.parent == level.transform) {    // Slides only, not the elements inside them
+                    if (ChildRect.parent == level.transform) {    // Slides only, not the elements inside them
                         childCount++;
-                        if (!RectTid.gameObject.activeSelf && RectTid.name == level.name + "_" + NextPageNo.ToString())
+                        if (!ChildRect.gameObject.activeSelf && ChildRect.name == level.name + "_" + NextPageNo.ToString())
                         {
-                            RectTid.gameObject.SetActive(true); //Sets the next GameObject from Screen List
+                            ChildRect.gameObject.SetActive(true); //Sets the next GameObject from Screen List
                         }
 
-                        if (RectTid.gameObject.activeSelf && RectTid.name != level.name + "_" + NextPageNo.ToString())
+                        if (ChildRect.gameObject.activeSelf && ChildRect.name != level.name + "_" + NextPageNo.ToString())
                         {
-                            string[] SplitterNames = RectTid.name.Split('_');
+                            string[] SplitterNames = ChildRect.name.Split('_');
                             // A child name without '_' or with a non-numeric second part makes
                             // this throw.
                             NextPageNo = short.Parse(SplitterNames[1]) + 1;
-                            RectTid.gameObject.SetActive(false); //Sets the current GameObject from Screen List
+                            ChildRect.gameObject.SetActive(false); //Sets the current GameObject from Screen List
                         }
                     }
                 }
