@@ -95,7 +95,7 @@ public class GoogleAnalytics_Handler : MonoBehaviour
                                         SetEventCategory("Game Stats").
                                         SetEventAction("Level Success").
                                         SetEventLabel("Failed Score in " + myLevel + "th Level").
-                                        SetEventValue((long)FirstLevelController.GamePoints));   
+                                        SetEventValue(FirstLevelController.GamePoints));   
         }
         else
         {
@@ -103,7 +103,7 @@ public class GoogleAnalytics_Handler : MonoBehaviour
                                         SetEventCategory("Game Stats").
                                         SetEventAction("Level Success").
                                         SetEventLabel("Success Score in " + myLevel + "th Level").
-                                        SetEventValue((long)FirstLevelController.GamePoints));
+                                        SetEventValue(FirstLevelController.GamePoints));
         }
     }
 
@@ -116,7 +116,7 @@ public class GoogleAnalytics_Handler : MonoBehaviour
                                         SetEventCategory("Game Stats").
                                         SetEventAction("Game Over").
                                         SetEventLabel("Game Over Count Before Quit").
-                                        SetEventValue((long)GameOverOps.GameOverCount));
+                                        SetEventValue(GameOverOps.GameOverCount));
 
         Application.Quit();
     }

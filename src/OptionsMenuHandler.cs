@@ -37,29 +37,29 @@ public class OptionsMenuHandler : MonoBehaviour
 	{
 		if(_PLAYER_PREFS.isSoundFXOn=="On")
 		{
-			SoundFx_Button.GetComponent<Image>().sprite= OnOffButtons[1] as Sprite;		
+			SoundFx_Button.GetComponent<Image>().sprite= OnOffButtons[1];		
 		}
 		else if(_PLAYER_PREFS.isSoundFXOn=="Off")
 		{
-			SoundFx_Button.GetComponent<Image>().sprite= OnOffButtons[0] as Sprite;		
+			SoundFx_Button.GetComponent<Image>().sprite= OnOffButtons[0];		
 		}
 
 		if(_PLAYER_PREFS.isTutorialOn=="On")
 		{
-			Tutorial_Button.GetComponent<Image>().sprite= OnOffButtons[1] as Sprite;		
+			Tutorial_Button.GetComponent<Image>().sprite= OnOffButtons[1];		
 		}
 		else if(_PLAYER_PREFS.isTutorialOn=="Off")
 		{
-			Tutorial_Button.GetComponent<Image>().sprite= OnOffButtons[0] as Sprite;		
+			Tutorial_Button.GetComponent<Image>().sprite= OnOffButtons[0];		
 		}
 		
 		if(_PLAYER_PREFS.isGameMusicOn=="On")
 		{
-			GameMusic_Button.GetComponent<Image>().sprite= OnOffButtons[1] as Sprite;		
+			GameMusic_Button.GetComponent<Image>().sprite= OnOffButtons[1];		
 		}
 		else if(_PLAYER_PREFS.isGameMusicOn=="Off")
 		{
-			GameMusic_Button.GetComponent<Image>().sprite= OnOffButtons[0] as Sprite;		
+			GameMusic_Button.GetComponent<Image>().sprite= OnOffButtons[0];		
 		}
 	}
 	/// <summary>
