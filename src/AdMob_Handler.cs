@@ -49,9 +49,8 @@ public class AdMob_Handler : MonoBehaviour {
 
 	void RequestBanner()
 	{
-		string adUnitID_StartScreen_Bottom = StartScreenBottomAd_ID;
 		// Create a smart banner at the bottom of the screen.
-		StartSreenBanner = new BannerView(adUnitID_StartScreen_Bottom, AdSize.SmartBanner,AdPosition.Bottom);
+		StartSreenBanner = new BannerView(StartScreenBottomAd_ID, AdSize.SmartBanner,AdPosition.Bottom);
 
 		// Load a banner ad.
 		AdRequest request = new AdRequest.Builder().Build();
@@ -77,8 +76,7 @@ public class AdMob_Handler : MonoBehaviour {
 	/////----------------------------------------GameOver Ad------------------------
 	void ReqGameOverInterstitial()
 	{
-		string GameOverInt_ID = GameOverInterstitial_ID;
-		GameOverInterstitial = new InterstitialAd(GameOverInt_ID);
+		GameOverInterstitial = new InterstitialAd(GameOverInterstitial_ID);
 		AdRequest request = new AdRequest.Builder().Build();
 		GameOverInterstitial.LoadAd(request);
 		GameOverInterstitial.AdClosed += HandleVideoClosed;
@@ -98,8 +96,7 @@ public class AdMob_Handler : MonoBehaviour {
 	/////----------------------------------------Continue Video Ad------------------------
 	void ReqContinueVideo()
 	{
-		string ContinueVideoInt_ID = ContinueVideoInterstitial_ID;
-		ContinueVideoInterstitial = new InterstitialAd(ContinueVideoInt_ID);
+		ContinueVideoInterstitial = new InterstitialAd(ContinueVideoInterstitial_ID);
 		AdRequest request = new AdRequest.Builder().Build();
 		ContinueVideoInterstitial.LoadAd(request);
 		ContinueVideoInterstitial.AdClosing += HandleVideoClosed;
